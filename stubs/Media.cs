@@ -1,33 +1,26 @@
-// Stand-in for the Unity engine, not the engine: animation, sound, sprites and UI as named values;
-// each change a player would see or hear is printed.
+// Stand-in for the Unity engine, not the engine: animation, sound, sprites, UI and scene loading.
+// Clips and sprites are named objects; each change a player would see or hear is printed.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-    }
+    public class AudioClip : Object { }
+    public class Sprite : Object { }
 
-    public class Sprite : Object
-    {
-    }
-
-    /// <summary>Keeps the values it is given where the host and tests can read them.</summary>
+    // Keeps the values it is given where the host and tests can read them.
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public void SetBool(string name, bool value) => Set(name, value);
+        public void SetFloat(string name, float value) => Set(name, value);
 
         public void SetTrigger(string name)
         {
             values[name] = true;
             Host.Print(gameObject.name + " animator: " + name);
         }
-
-        public void SetBool(string name, bool value) => Set(name, value);
-
-        public void SetFloat(string name, float value) => Set(name, value);
 
         void Set(string key, object value)
         {
@@ -37,12 +30,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A clip plays until it is stopped.</summary>
+    // A clip plays until it is stopped.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool playOnAwake;
         public bool isPlaying { get; private set; }
+        public void PlayDelayed(float delay) => Host.StartCoroutine(this, Delayed(delay));
 
         void Start()
         {
@@ -55,8 +49,6 @@ namespace UnityEngine
             isPlaying = true;
             Host.Print(clip?.name + " plays on " + gameObject.name);
         }
-
-        public void PlayDelayed(float delay) => Host.StartCoroutine(this, Delayed(delay));
 
         public void Stop()
         {
@@ -86,6 +78,15 @@ namespace UnityEngine
                 shown = value;
             }
         }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        // Destroys every object not kept by DontDestroyOnLoad and builds the scene of that build index.
+        public static void LoadScene(int sceneBuildIndex) => Host.Load(sceneBuildIndex);
     }
 }
 
