@@ -250,12 +250,12 @@ public static class Host
 
     static void Kill(Object obj)
     {
-        obj.destroyed = true;
         if(obj is GameObject gameObject){
+            objects.Where(o => o.transform.parent == gameObject.transform).ToList().ForEach(Kill);
             gameObject.components.ForEach(c => c.destroyed = true);
             objects.Remove(gameObject);
-            objects.Where(o => o.transform.parent == gameObject.transform).ToList().ForEach(Kill);
         }
+        obj.destroyed = true;
     }
 }
 
