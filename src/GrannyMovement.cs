@@ -13,6 +13,7 @@ public class GrannyMovement : MonoBehaviour
     [HideInInspector]
     public int direction = 1;
     private float originalXScale;
+    private float originalSpeed;
     private int wayPointsIndex = 0;
     
     Animator anim;
@@ -22,6 +23,7 @@ public class GrannyMovement : MonoBehaviour
         // The waypoint array must hold at least one entry; she starts on the first one.
         transform.position = wayPoints[wayPointsIndex].transform.position;
         originalXScale = transform.localScale.x;
+        originalSpeed = grannySpeed;
 
         anim = GetComponent<Animator>();
     }
@@ -69,8 +71,8 @@ public class GrannyMovement : MonoBehaviour
     IEnumerator WaitEvent(){
         grannySpeed = 0;
         yield return new WaitForSeconds(waitGranny);
-        // After any pause the speed is always 2.5, whatever the Inspector set.
-        grannySpeed = 2.5f;
+        // After a pause she walks on at the speed she started with.
+        grannySpeed = originalSpeed;
     }
 
     void FlipCharacterDirection(){

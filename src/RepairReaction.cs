@@ -8,11 +8,16 @@ public class RepairReaction : Reaction
     [SerializeField]
     private float timeToRepair;
     /// <summary>
-    /// Kept on the asset and never reset, so progress stays between attempts and runs.
+    /// Kept on the asset, so SpecificInit sets it back to 0 on each load of the scene.
     /// </summary>
     private float timeElapsed;
 
     private PlayerInteraction playerInteraction;
+
+    protected override void SpecificInit()
+    {
+        timeElapsed = 0;
+    }
 
     protected override void ImmediateReaction()
     {
