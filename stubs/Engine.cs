@@ -205,7 +205,9 @@ public static class Host
 
     static void Step(Routine r)
     {
-        r.done = !r.body.MoveNext();
+        // A routine may stop itself while it runs.
+        if(!r.body.MoveNext())
+            r.done = true;
         r.resumeAt = Time.time + (r.body.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime);
     }
 
