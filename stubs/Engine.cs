@@ -175,11 +175,13 @@ public static class Host
         Flush();
     }
 
-    // One frame: Start, FixedUpdate, the physics step, triggers, Update, coroutines, pending destroys.
+    // One frame: Awake of new behaviours (what they destroy goes before their Start), Start,
+    // FixedUpdate, the physics step, triggers, Update, coroutines, pending destroys.
     public static void Frame()
     {
         Time.time = ++frames * Time.deltaTime;
         Wake();
+        Flush();
         foreach (Behaviour b in Live().Where(b => !b.started))
         {
             b.started = true;

@@ -191,7 +191,10 @@ public class JobTests
         Assert.Equal("music", Playing("MusicManager"));
         Assert.Equal(1, Count("music plays on MusicManager"));
         Assert.False(GameManager.IsGameOver());
+        new GameObject("GameManager").AddComponent<GameManager>();
+        new GameObject("AudioManager").AddComponent<AudioManager>();
         Type("right 3");
+        Assert.Single(Host.objects, o => o.name == "GameManager");
         Assert.Equal("metal gear", Playing("AudioManager"));
     }
 
