@@ -22,8 +22,8 @@ public static class Commands
                     Host.Frame();
                 (Input.horizontal, Input.jump) = (0, false);
                 break;
-            case "send" when (words.Length == 3 || words.Length == 4 && hasNumber) && GameObject.Find(words[1]) != null:
-                GameObject.Find(words[1]).SendMessage(words[2], words.Length == 4 ? number : null);
+            case "send" when (words.Length == 3 || words.Length == 4 && hasNumber) && GameObject.Find(words[1]) is GameObject target:
+                target.SendMessage(words[2], words.Length == 4 ? number : null);
                 break;
             case "status":
                 foreach (GameObject o in Host.objects)

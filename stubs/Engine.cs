@@ -234,16 +234,16 @@ public static class Host
             from b in colliders where b.isTrigger && b.gameObject != a.gameObject && a.Overlaps(b)
             select (a, b));
         foreach ((Collider2D a, Collider2D b) in now.Except(touching))
-        {
-            a.gameObject.SendMessage("OnTriggerEnter2D", b);
-            b.gameObject.SendMessage("OnTriggerEnter2D", a);
-        }
+            Tell(a, b, "OnTriggerEnter2D");
         foreach ((Collider2D a, Collider2D b) in touching.Except(now))
-        {
-            a.gameObject.SendMessage("OnTriggerExit2D", b);
-            b.gameObject.SendMessage("OnTriggerExit2D", a);
-        }
+            Tell(a, b, "OnTriggerExit2D");
         touching = now;
+    }
+
+    static void Tell(Collider2D a, Collider2D b, string message)
+    {
+        a.gameObject.SendMessage(message, b);
+        b.gameObject.SendMessage(message, a);
     }
 
     static void Flush()
