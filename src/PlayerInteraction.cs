@@ -30,7 +30,7 @@ public class PlayerInteraction : MonoBehaviour
 
     void Update()
     {
-        if(interactable != null){
+        if(interactable != null && interactable.isActiveAndEnabled){
             // The half-second coroutine lets a held button trigger the interactable at most twice
             // a second.
             if(Input.GetButton("Jump")){

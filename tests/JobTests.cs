@@ -139,6 +139,10 @@ public class JobTests
         Assert.True(Shown("Repaired") && !Shown("Broken") && Shown("WinUI"));
         Assert.Equal(true, Anim("Player", "victory"));
         Assert.Equal("fanfare", Playing("AudioManager"));
+        Type("jump 0.1", "wait 1");
+        Assert.False(Shown("ProgressBar"));
+        Assert.Equal(1, Count("hammering plays on BrokenObject"));
+        Assert.Equal(1, Count("Player animator: victory"));
     }
 
     [Fact]
