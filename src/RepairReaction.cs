@@ -8,7 +8,8 @@ public class RepairReaction : Reaction
     [SerializeField]
     private float timeToRepair;
     /// <summary>
-    /// Kept on the asset, so SpecificInit sets it back to 0 on each load of the scene.
+    /// Kept on the asset, so SpecificInit sets it back to 0 on each load of the scene, and so does
+    /// a repair that starts after one has finished.
     /// </summary>
     private float timeElapsed;
 
@@ -28,6 +29,9 @@ public class RepairReaction : Reaction
     {
         playerInteraction = gameObject.GetComponent<PlayerInteraction>();
         playerInteraction.StartToRepair();
+        if(timeElapsed >= timeToRepair){
+            timeElapsed = 0;
+        }
         // The coroutine runs on the calling collection, so stopping that component's coroutines
         // ends the repair.
         monoBehaviour.StartCoroutine(Repair(monoBehaviour));

@@ -143,6 +143,10 @@ public class JobTests
         Assert.False(Shown("ProgressBar"));
         Assert.Equal(1, Count("hammering plays on BrokenObject"));
         Assert.Equal(1, Count("Player animator: victory"));
+        // As another interactable with the same repair asset would: the new repair starts from 0.
+        Get<Interactable>("BrokenObject").enabled = true;
+        Type("jump 0.1");
+        Assert.Equal(1, Count("Player animator: victory"));
     }
 
     [Fact]
