@@ -20,7 +20,7 @@ public abstract class DelayedReaction : Reaction
         monoBehaviour.StartCoroutine(ReactCoroutine());
     }
     public void React(MonoBehaviour monoBehaviour, GameObject gameObject){
-        monoBehaviour.StartCoroutine(ReactCoroutine());
+        monoBehaviour.StartCoroutine(ReactCoroutine(monoBehaviour, gameObject));
     }
 
     /// <summary>
@@ -30,5 +30,14 @@ public abstract class DelayedReaction : Reaction
     {
         yield return wait;
         ImmediateReaction();
+    }
+
+    /// <summary>
+    /// Waits for delay seconds, then runs the reaction on the given object.
+    /// </summary>
+    protected IEnumerator ReactCoroutine(MonoBehaviour monoBehaviour, GameObject gameObject)
+    {
+        yield return wait;
+        ImmediateReaction(monoBehaviour, gameObject);
     }
 }
