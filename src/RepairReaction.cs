@@ -41,8 +41,8 @@ public class RepairReaction : Reaction
     IEnumerator Repair(MonoBehaviour monoBehaviour){
         while(timeElapsed < timeToRepair){
             if(GameManager.IsGameOver()){
-                // Stopping all coroutines also ends this one, so the lines after this do not run
-                // on game over.
+                // Stopping all coroutines also ends this one at its next yield, so the bar still
+                // updates once on game over.
                 monoBehaviour.StopAllCoroutines();
             }
             timeElapsed+=Time.deltaTime;
